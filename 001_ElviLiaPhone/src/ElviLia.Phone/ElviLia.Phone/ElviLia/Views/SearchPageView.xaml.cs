@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using Microsoft.Phone.Controls;
+
+namespace ElviLia.Views
+{
+    public partial class SearchPageView : PhoneApplicationPage
+    {
+        public SearchPageView()
+        {
+            InitializeComponent();
+        }
+    }
+}

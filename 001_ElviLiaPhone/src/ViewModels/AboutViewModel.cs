@@ -1,0 +1,8 @@
+namespace ElviLia.ViewModels
+{
+    public class AboutViewModel
+    {
+        public AboutViewModel() {
+        }
+    }
+}

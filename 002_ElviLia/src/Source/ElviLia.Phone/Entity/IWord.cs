@@ -1,0 +1,7 @@
+namespace ElviLia.Phone.Entity
+{
+    public interface IWord
+    {
+        string Name { get; set; }
+    }
+}
