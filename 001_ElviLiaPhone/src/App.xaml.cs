@@ -1,17 +1,13 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
-using ElviLia.Resources;
 using ElviLia.Phone.Entity;
 using Phone.Framework.Data;
 using System.Xml.Serialization;
 using ElviLia.Phone.Services;
 using ElviLia.ViewModels;
 using Caliburn.Micro;
-using Phone.Framework.Data.Serialization;
 
 namespace ElviLia
 {

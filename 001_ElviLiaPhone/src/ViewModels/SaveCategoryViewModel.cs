@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using Caliburn.Micro;
 using ElviLia.Phone.Entity;
 using ElviLia.Phone.Services;

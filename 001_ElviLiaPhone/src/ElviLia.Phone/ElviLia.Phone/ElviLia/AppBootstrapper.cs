@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using Caliburn.Micro;
 using Phone.Framework.CaliburnExtensions;
 using ElviLia.ViewModels;
-using ElviLia.Views;
 using Microsoft.Phone.Controls;
 using Phone.Framework.Data;
 using Phone.Framework.Threads;
@@ -37,6 +36,7 @@ namespace ElviLia
             container.PerRequest<SettingsViewModel>();
             container.PerRequest<SaveCategoryViewModel>();
             container.PerRequest<AboutViewModel>();
+            container.PerRequest<LogViewModel>();
 
             container.Singleton<HistoryService>();
             container.PerRequest<SearchRecordService>();

@@ -5,8 +5,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Caliburn.Micro;
 using ElviLia.Phone.Entity;
-using ElviLia.Phone.Framework;
-using ElviLia.Phone.Main;
 using Phone.Framework;
 using Phone.Framework.Collections;
 using Phone.Framework.Net;

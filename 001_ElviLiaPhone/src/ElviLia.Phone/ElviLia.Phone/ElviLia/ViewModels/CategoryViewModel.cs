@@ -5,7 +5,6 @@ using Microsoft.Phone.Controls;
 using Phone.Framework;
 using Caliburn.Micro;
 using ElviLia.ViewModels;
-using Microsoft.Phone.Info;
 
 namespace ElviLia.ViewModels
 {

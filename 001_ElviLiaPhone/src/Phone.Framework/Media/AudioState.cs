@@ -1,0 +1,8 @@
+namespace Phone.Framework.Media
+{
+    public enum AudioState
+    {
+        Stop,
+        Record
+    }
+}

@@ -1,0 +1,8 @@
+namespace Phone.Framework.Net
+{
+    public enum DataType
+    {
+        XML,
+        JSON
+    }
+}
