@@ -18,10 +18,11 @@ namespace ElviLia.ViewModels
                 var streamReader = new StreamReader(stream);
 
                 DisplayName = streamReader.ReadToEnd();
+                streamReader.Close();
             }
             else
             {
-                setting.CreateFile(logTxt);
+                setting.CreateFile(logTxt).Close();
             }
         } 
     }

@@ -291,6 +291,7 @@ namespace ElviLia.ViewModels
 
         public void UpateExtesion()
         {
+            ThreadManager.Instance.AddTask(() => _wordService.Update());
         }
         #endregion
 
