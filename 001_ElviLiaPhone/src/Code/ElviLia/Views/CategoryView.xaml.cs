@@ -1,5 +1,6 @@
 using System.Windows;
 using Microsoft.Phone.Controls;
+using ElviLia.ViewModels;
 
 namespace ElviLia.Views
 {
@@ -13,7 +14,7 @@ namespace ElviLia.Views
 
         private void ExpanderView_Expanded(object sender,RoutedEventArgs e)
         {
-            Dispatcher.BeginInvoke(() => { });
+            Dispatcher.BeginInvoke(() => ((CategoryViewModel)DataContext).ShowCategoryWord((ExpanderView)sender));
         }
     }
 }
