@@ -60,7 +60,7 @@ namespace ElviLia.Tests
             Categories.AddCategory(new Category { Name = "adjectives" });
             var view = OpenMainThen<CategoryViewModel>("OpenCategoryView");
 
-            view.SelectedItem = view.NormalCategories.Single(e => e.Name == "adjectives");
+            Host.OnUi(() => view.SelectedItem = view.NormalCategories.Single(e => e.Name == "adjectives"));
             Host.WaitIdle();
             Touch("CurrentItem_Name=describing words");
             Touch("Submit");
@@ -68,7 +68,7 @@ namespace ElviLia.Tests
 
             view = (CategoryViewModel)Host.ViewModel;
             Host.OnUi(() => view.SelectedItem = view.NormalCategories.Single(e => e.Name == "describing words"));
-            Touch("back");
+            Touch("Cancel");
             Assert.Same(view, Host.ViewModel);
 
             Host.OnUi(() => view.SelectedItem = view.NormalCategories.Single(e => e.Name == "describing words"));

@@ -102,7 +102,13 @@ namespace ElviLia.Tests
             Assert.Equal(0, Histories.SearchRecordsCount());
             Touch("ChangePivot [1]");
             Assert.False(view.CanClear);
-            Assert.Equal(2, Histories.Count());
+
+            Touch("SelectedPivotIndex=0");
+            Touch("ChangePivot [0]");
+            Assert.True(view.CanClear);
+            Touch("Clear");
+            Assert.Empty(view.Favorites);
+            Assert.Equal(0, Histories.Count());
         }
 
         [Fact]
