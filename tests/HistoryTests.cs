@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Caliburn.Micro;
 using ElviLia.Example;
 using ElviLia.Phone.Entity;
 using ElviLia.Phone.Services;
 using ElviLia.ViewModels;
 using Phone.Framework.Collections;
+using Phone.Framework.Threads;
 using Xunit;
 
 namespace ElviLia.Tests
@@ -76,6 +78,36 @@ namespace ElviLia.Tests
             Assert.True(detail.CanSwitchHistoryIcon);
             Assert.True(Histories.Contains("family"));
             Assert.True(main.CanSwitchHistoryIcon);
+        }
+
+        [Fact]
+        public void AddToHistorySavesWhatEachTouchShowedWhenTheWorkerIsBehind()
+        {
+            Histories.Clear();
+            OpenMain();
+            Touch("SearchText=friend");
+            Touch("SelectedWord=1");
+
+            TouchWhileTheWorkerIsBusy("AddToHistory", 3);
+            Assert.Single(Db.Favorites.Where(e => e.Name == "friend"));
+
+            Touch("SearchText=family");
+            Touch("SelectedWord=1");
+            Touch("SearchDetail");
+            TouchWhileTheWorkerIsBusy("AddToHistory", 3);
+            Assert.Single(Db.Favorites.Where(e => e.Name == "family"));
+        }
+
+        private static void TouchWhileTheWorkerIsBusy(string line, int times)
+        {
+            var worker = new ManualResetEventSlim();
+            ThreadManager.Instance.AddTask(worker.Wait);
+            for (var i = 0; i < times; i++)
+            {
+                Assert.Null(Host.Touch(line));
+            }
+            worker.Set();
+            Host.WaitIdle();
         }
 
         [Fact]

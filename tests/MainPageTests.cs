@@ -83,6 +83,12 @@ namespace ElviLia.Tests
             Touch("SearchText=a");
 
             Assert.Equal(6, main.SearchResult.First().CetLevel);
+
+            Host.OnUi(() => main.SelectWordLibrary(new ListPicker { SelectedItems = { "cet4" } }));
+            Host.WaitIdle();
+            Touch("SearchText=action");
+
+            Assert.Equal(4, main.SearchResult.First(e => e.Name == "action").CetLevel);
         }
 
         [Fact]

@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
 using Caliburn.Micro;
 using ElviLia.Example;
+using ElviLia.Phone;
 using ElviLia.Phone.Entity;
 using ElviLia.Phone.Services;
 using ElviLia.ViewModels;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Media;
 using Phone.Framework.Data;
 using Xunit;
@@ -49,6 +52,33 @@ namespace ElviLia.Tests
 
             Assert.Empty(main.SearchResult);
             Assert.False(Db.Words.Any(e => e.Name == "xyzzy"));
+        }
+
+        [Fact]
+        public void AFailedRequestReachesTheApplicationAsAnError()
+        {
+            var main = OpenMain();
+            Touch("SearchText=zephyr");
+            var errors = new List<Exception>();
+            EventHandler<ApplicationUnhandledExceptionEventArgs> unhandled = (sender, e) =>
+            {
+                errors.Add(e.ExceptionObject);
+                e.Handled = true;
+            };
+            var url = Constant.DICTCNURL;
+            Application.Current.UnhandledException += unhandled;
+            Constant.DICTCNURL = url.Replace("/ws.php", "/gone.php");
+            try
+            {
+                Run(main.SearchNetworkWord());
+            }
+            finally
+            {
+                Constant.DICTCNURL = url;
+                Application.Current.UnhandledException -= unhandled;
+            }
+
+            Assert.Contains("404", Assert.Single(errors).Message);
         }
 
         [Fact]
@@ -136,7 +166,7 @@ namespace ElviLia.Tests
         }
 
         [Fact]
-        public void TheVoiceButtonRecordsThenPlaysTheRecording()
+        public void TheVoiceButtonRecordsThenPlaysTheRecordingAndClosingStopsTheMicrophone()
         {
             OpenWord("music");
             var speak = GiveApplicationBar();
@@ -146,6 +176,9 @@ namespace ElviLia.Tests
             Assert.Contains("[MessageBox] Record finished.", output);
             Assert.Contains("playing: a recording of 0 s", output);
             Assert.True(speak.IsEnabled);
+
+            Touch("back");
+            Assert.Equal(MicrophoneState.Stopped, Microphone.Default.State);
         }
 
         // The application bar that the page's XAML declares: button 0 speaks the word, button 1 records.

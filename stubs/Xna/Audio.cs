@@ -44,6 +44,11 @@ namespace Microsoft.Xna.Framework.Audio
             State = MicrophoneState.Started;
         }
 
+        public void Stop()
+        {
+            State = MicrophoneState.Stopped;
+        }
+
         public int GetSampleSizeInBytes(TimeSpan duration)
         {
             return (int)(duration.TotalSeconds * SampleRate) * 2;

@@ -5,11 +5,12 @@ using System.Net.Http;
 using System.Text.Json;
 using System.Threading;
 using System.Xml.Linq;
+using Phone.Framework.Threads;
 
 namespace Phone.Framework.Net
 {
     /// <summary>
-    /// 网络请求，回调在后台线程执行
+    /// 网络请求，回调在后台线程执行；请求或解析失败时异常交给 UI 线程，由应用的未处理异常处理
     /// </summary>
     public class WebUtils
     {
@@ -38,6 +39,10 @@ namespace Phone.Framework.Net
                 try
                 {
                     callback(dataType == DataType.XML ? FromXml<T>(task.Result) : JsonSerializer.Deserialize<T>(task.Result));
+                }
+                catch (Exception e)
+                {
+                    UIThread.Invoke(() => { throw e; });
                 }
                 finally
                 {

@@ -61,8 +61,8 @@ namespace ElviLia.ViewModels
             ThreadManager.Instance.TaskWithLoading(() =>
             {
                 var ioService = new WordIOService();
-                var cet4 = ioService.LoadLibrary("cet4");
-                var cet6 = ioService.LoadLibrary("cet6");
+                var cet4 = libraryName == "cet6" ? new List<Word>() : ioService.LoadLibrary("cet4");
+                var cet6 = libraryName == "cet4" ? new List<Word>() : ioService.LoadLibrary("cet6");
                 var dict = _list.ToDictionary(e => e.Name);
                 foreach (var item in cet4)
                 {
@@ -254,9 +254,11 @@ namespace ElviLia.ViewModels
 
         public void AddToHistory()
         {
+            var name = SelectedWord.Name;
+            var isNotExisted = !CanSwitchHistoryIcon;
             ThreadManager.Instance.AddTask(() =>
             {
-                _historyService.SaveHistory(SelectedWord.Name, CanSwitchHistoryIcon);
+                _historyService.SaveHistory(name, isNotExisted);
             });
             CanSwitchHistoryIcon = !CanSwitchHistoryIcon;
         }

@@ -65,6 +65,11 @@ namespace ElviLia.Phone.Controls
                     tileBoxItem = new TileBoxItem(Tiles[i], Tiles[i + 1]);
                 }
 
+                if (RowDefinitions.Count <= i / 2)
+                {
+                    RowDefinitions.Add(new RowDefinition { Height = new GridLength(0.0, GridUnitType.Auto) });
+                }
+
                 SetRow(tileBoxItem, i / 2);
                 SetColumnSpan(tileBoxItem, 2);
                 Children.Add(tileBoxItem);
@@ -78,6 +83,7 @@ namespace ElviLia.Phone.Controls
 
         public void Reset(IList<string> list)
         {
+            this.Loaded -= TileBox_Loaded;
             Tiles.Clear();
             Children.Clear();
             if (list != null)

@@ -39,9 +39,14 @@ namespace ElviLia.ViewModels
         }
         protected override void OnDeactivate(bool close)
         {
-            CompositionTarget.Rendering -= CompositionTarget_Rendering;
+            if (close)
+            {
+                CompositionTarget.Rendering -= CompositionTarget_Rendering;
 
-            Microphone.Default.BufferReady -= Microphone_BufferReady;
+                Microphone.Default.BufferReady -= Microphone_BufferReady;
+
+                Microphone.Default.Stop();
+            }
 
             base.OnDeactivate(close);
         }
@@ -187,6 +192,8 @@ namespace ElviLia.ViewModels
         protected override void OnActivate()
         {
             base.OnActivate();
+
+            Microphone.Default.Start();
 
             ThreadManager.Instance.AddTask(() => CanSwitchHistoryIcon = _historyService.UpdateTime(SearchText));
         } 
@@ -392,7 +399,8 @@ namespace ElviLia.ViewModels
 
         public void AddToHistory()
         {
-            ThreadManager.Instance.AddTask(() => _historyService.SaveHistory(SelectedWord.Name, CanSwitchHistoryIcon));
+            var isNotExisted = !CanSwitchHistoryIcon;
+            ThreadManager.Instance.AddTask(() => _historyService.SaveHistory(SelectedWord.Name, isNotExisted));
 
             CanSwitchHistoryIcon = !CanSwitchHistoryIcon;
 
