@@ -69,7 +69,7 @@ namespace ElviLia
             return words;
         }
 
-        public IList<Word> LoadFromText1()
+        public IList<Word> LoadBaseWords()
         {
             if (db.Words.Count() == 0)
             {

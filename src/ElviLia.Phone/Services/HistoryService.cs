@@ -71,8 +71,8 @@ namespace ElviLia.Phone.Services
 
         public IEnumerable GetGroupHistory()
         {
-            return from movie in db.Favorites
-                   group movie by new DateTime(movie.Time.Year, movie.Time.Month, movie.Time.Day) into c
+            return from favorite in db.Favorites
+                   group favorite by new DateTime(favorite.Time.Year, favorite.Time.Month, favorite.Time.Day) into c
                    orderby c.Key descending
                    select new PublicGrouping<DateTime, Favorite>(c);
         }

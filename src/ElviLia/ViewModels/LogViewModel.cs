@@ -10,11 +10,11 @@ namespace ElviLia.ViewModels
 
         public LogViewModel()
         {      
-            var setting = IsolatedStorageFile.GetUserStoreForApplication();
+            var store = IsolatedStorageFile.GetUserStoreForApplication();
 
-            if (setting.FileExists(logTxt))
+            if (store.FileExists(logTxt))
             {
-                var stream = setting.OpenFile(logTxt, FileMode.Open);
+                var stream = store.OpenFile(logTxt, FileMode.Open);
                 var streamReader = new StreamReader(stream);
 
                 DisplayName = streamReader.ReadToEnd();
@@ -22,7 +22,7 @@ namespace ElviLia.ViewModels
             }
             else
             {
-                setting.CreateFile(logTxt).Close();
+                store.CreateFile(logTxt).Close();
             }
         } 
     }

@@ -47,7 +47,7 @@ namespace ElviLia.ViewModels
             ThreadManager.Instance.TaskWithLoading(() =>
             {
                 var ioService = new WordIOService();
-                _list = ioService.LoadFromText1();
+                _list = ioService.LoadBaseWords();
                 LoadWordLibrary(string.Empty);
             });
             IoC.Get<IEventAggregator>().Subscribe(this);

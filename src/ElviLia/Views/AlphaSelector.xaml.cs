@@ -19,7 +19,7 @@ namespace ElviLia.Views
         private Coding4Fun.Phone.Controls.MessagePrompt prompt;
         private void Border_Tap(object sender, GestureEventArgs e)
         {
-            var c = new WindowsPhoneControl1();
+            var c = new AlphaListView();
             c.itemsControl.SelectionChanged += new SelectionChangedEventHandler(itemsControl_SelectionChanged);
             prompt = Prompt.Show("", c);
         }

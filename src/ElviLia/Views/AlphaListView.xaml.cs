@@ -5,10 +5,10 @@ using System.Windows.Media.Animation;
 
 namespace ElviLia.Views
 {
-    public partial class WindowsPhoneControl1 : UserControl
+    public partial class AlphaListView : UserControl
     {
         string[] chars;
-        public WindowsPhoneControl1()
+        public AlphaListView()
         {
             InitializeComponent();
 

@@ -12,9 +12,9 @@ using Phone.Framework;
 
 namespace ElviLia.Views
 {
-    public partial class Page1 : PhoneApplicationPage
+    public partial class PeriodicAgentPage : PhoneApplicationPage
     {
-        public Page1()
+        public PeriodicAgentPage()
         {
             InitializeComponent();
             List<Demo> lst = new List<Demo>();
@@ -81,12 +81,12 @@ namespace ElviLia.Views
             }
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void StartAgent_Click(object sender, RoutedEventArgs e)
         {
             StartPeriodicAgent();
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void LaunchForTest_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -98,7 +98,7 @@ namespace ElviLia.Views
             }
         }
 
-        private void Button_Click_2(object sender, RoutedEventArgs e)
+        private void RemoveAgent_Click(object sender, RoutedEventArgs e)
         {
             RemoveAgent(periodicTaskName);
         }
