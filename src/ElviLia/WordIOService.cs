@@ -28,7 +28,7 @@ namespace ElviLia
         {
             var words = new System.Collections.ObjectModel.ObservableCollection<Word>();
             if (db.Categories.Any(e => e.Name == file))
-                return words = new System.Collections.ObjectModel.ObservableCollection<Word>(db.Words.Where(e => e.Category == file));
+                return new System.Collections.ObjectModel.ObservableCollection<Word>(db.Words.Where(e => e.Category == file));
 
             Uri uri = new Uri(string.Format("resources//{0}.txt", file), UriKind.Relative);
             var streamInfo = Application.GetResourceStream(uri);

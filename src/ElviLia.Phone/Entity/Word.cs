@@ -65,7 +65,7 @@ namespace ElviLia.Phone.Entity
         {
             get
             {
-                return _category; ;
+                return _category;
             }
             set
             {

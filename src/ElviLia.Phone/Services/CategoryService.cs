@@ -26,8 +26,7 @@ namespace ElviLia.Phone.Services
 
         public IEnumerable<Category> GetDateCategory()
         {
-            var result = db.Categories.Where(e => e.Type == Category.DateType);
-            return result;
+            return db.Categories.Where(e => e.Type == Category.DateType);
         }
 
         public IEnumerable<CategoryWord> GetCategoryWord(Category cat)
